@@ -98,9 +98,8 @@ public class BlockFire : Block
 			for (int i = 0; i < FireList.Count; i++)
 			{
 				// When a fire burns out, its OnDestroy removes it from FireList, which shifts the
-				// later entries down. Stepping i back avoids skipping the next fire. At i 0 there
-				// is no step back.
-				if (FireList[i].Update(time) && i > 0)
+				// later entries down. Stepping i back avoids skipping the next fire.
+				if (FireList[i].Update(time))
 				{
 					i--;
 				}

@@ -104,6 +104,10 @@ public class Chat : MonoBehaviour
         {
             reply = "*Thinks you should be ashamed of yourself*";
         }
+        else if (ponyChat.Contains("my lovely dragon"))
+        {
+            reply = "Continues running through the fields with their warlocks blowing in the wind.";
+        }
         else if (ponyChat.Contains("love"))
         {
             reply = "*Loves you platonically*";
@@ -136,6 +140,10 @@ public class Chat : MonoBehaviour
         {
             reply = "*Snorts re-assuringly*";
         }
+        else if (ponyChat.Contains("shit") || ponyChat.Contains("fuck") || ponyChat.Contains("cunt") || ponyChat.Contains("bastard")  || ponyChat.Contains("twat"))
+        {
+            reply = "Backs away disapprovingly.";
+        }
         else if (ponyChat.Contains("hit") || ponyChat.Contains("punch") || ponyChat.Contains("kick") || ponyChat.Contains("slap"))
         {
             reply = "They back away. Why are you being so mean?";
@@ -143,10 +151,6 @@ public class Chat : MonoBehaviour
         else if (ponyChat.Contains("discord"))
         {
             reply = "Looks around nervously";
-        }
-        else if (ponyChat.Contains("my lovely dragon"))
-        {
-            reply = "Continues running through the fields with their warlocks blowing in the wind.";
         }
         else if (ponyChat.Contains("nay") || ponyChat.Contains("no ") || ponyChat.Contains("never"))
         {
@@ -191,10 +195,6 @@ public class Chat : MonoBehaviour
         else if (ponyChat.Contains("build") || ponyChat.Contains("building") || ponyChat.Contains("builder") || ponyChat.Contains("craft"))
         {
             reply = "Sprints around excitedly at the thought of building things.";
-        }
-        else if (ponyChat.Contains("shit") || ponyChat.Contains("fuck") || ponyChat.Contains("cunt") || ponyChat.Contains("bastard")  || ponyChat.Contains("twat"))
-        {
-            reply = "Backs away disapprovingly.";
         }
         
         else if (ponyChat.Contains("?"))

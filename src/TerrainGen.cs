@@ -282,11 +282,13 @@ public class TerrainGen {
             for (int xw = 0; xw < rBx; xw++) {
                 for (int yw = 0; yw < rBy; yw++) {
                     for (int zw = 0; zw < rBz; zw++) {
-                        // The bark and leaf test reads local cell (xw, yw, zw), not the cell being
-                        // carved at wormPos.
+                        // The bark and leaf test reads the cell being carved, so caves leave trees
+                        // standing.
+                        Block carved = chunk.GetBlock(Mathf.FloorToInt(wormPos.x + xw) - chunk.worldPos.x, Mathf.FloorToInt(wormPos.y + yw) - chunk.worldPos.y, Mathf.FloorToInt(wormPos.z + zw) - chunk.worldPos.z);
+
                         if (Mathf.FloorToInt(wormPos.y + yw) - chunk.worldPos.y > 0 
-                            && !(chunk.blocks[xw, yw, zw] is BlockBark) 
-                            && !(chunk.blocks[xw, yw, zw] is BlockLeaves) 
+                            && !(carved is BlockBark) 
+                            && !(carved is BlockLeaves) 
                             &&  wormPos.y + yw > 0
                         ) {
                             if (Mathf.FloorToInt(wormPos.y + yw) - chunk.worldPos.y == waterHeight) {

@@ -1,0 +1,17 @@
+/// <summary>
+/// One voxel of a Structure.
+/// </summary>
+public class BlockObj {
+    public enum BlockType {
+        Leaves,
+        Bark,
+        GrassPlant,
+        FlowerPlant,
+        Seaweed,
+        SeaweedSeahorse,
+        SeaweedFish,
+        Fairy
+    }
+
+    public BlockType type;
+}

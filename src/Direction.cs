@@ -1,0 +1,8 @@
+public enum Direction {
+    north,
+    east,
+    south,
+    west,
+    up,
+    down
+}
