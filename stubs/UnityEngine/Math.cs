@@ -67,7 +67,7 @@ namespace UnityEngine {
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        public static Quaternion Inverse(Quaternion q) {
+        internal static Quaternion Inverse(Quaternion q) {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
@@ -105,7 +105,7 @@ namespace UnityEngine {
     }
 
     public static class Mathf {
-        public const float Deg2Rad = MathF.PI / 180f;
+        internal const float Deg2Rad = MathF.PI / 180f;
 
         /// <summary>
         /// Rounds halves to even, as Unity does.

@@ -84,6 +84,7 @@ public class CreatureTests : GameTest {
     public void ADroppedDragonComesToRestOnTheGround() {
         NewScene("dropped");
         scene.creatureManager.PlaceCreature(scene.player.transform, Creature.CreatureType.GreenDragon);
+        Dragons[0].walkSpeed = 0f;
 
         scene.Run(4f);
 
