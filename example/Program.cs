@@ -85,13 +85,12 @@ public static class Program {
     /// Runs frames and prints each chat line as it appears.
     /// </summary>
     static void Frames(float seconds) {
-        for (int frame = Math.Max(1, Mathf.RoundToInt(seconds / Scene.frameTime)); frame > 0; frame--) {
-            scene.Run(0f);
+        scene.Run(seconds, () => {
             for (; chatLinesShown < scene.chatHolder.childCount; chatLinesShown++) {
                 ChatPanel panel = scene.chatHolder.GetChild(chatLinesShown).gameObject.GetComponent<ChatPanel>();
                 Console.WriteLine(panel.Title.text + ": " + panel.Text.text);
             }
-        }
+        });
     }
 
     /// <summary>

@@ -126,11 +126,12 @@ public class Scene {
     }
 
     /// <summary>
-    /// Runs the frames of so many seconds, at least one.
+    /// Runs the frames of so many seconds, at least one, calling afterFrame after each.
     /// </summary>
-    public void Run(float seconds) {
+    public void Run(float seconds, Action afterFrame = null) {
         for (int frame = Math.Max(1, Mathf.RoundToInt(seconds / frameTime)); frame > 0; frame--) {
             Engine.Frame(frameTime);
+            afterFrame?.Invoke();
         }
     }
 }
