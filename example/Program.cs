@@ -59,7 +59,12 @@ public static class Program {
                 }
                 break;
             case "talk":
-                scene.chat.TargetPony = scene.creatureManager.GetCreature(Enum.Parse<Creature.CreatureType>(rest));
+                AVAIController target = scene.creatureManager.GetCreature(Enum.Parse<Creature.CreatureType>(rest));
+                if (target == null) {
+                    Console.WriteLine("No " + rest + " is out");
+                    break;
+                }
+                scene.chat.TargetPony = target;
                 scene.chat.ToggleChat();
                 Console.WriteLine("Chat screen " + (scene.chatScreen.activeSelf ? "open with " + scene.ponyName.text : "closed"));
                 break;

@@ -33,8 +33,9 @@ public class Chat : MonoBehaviour
     void Start()
     {
         badWords = new List<string>();
-        // One entry per line of the asset, stored exactly as split.
-        var splitData = badWordsFile.text.Split('\n');
+        // One entry per non-empty line of the asset, so a final line ending or a CRLF adds no
+        // empty entry, which every name would contain.
+        var splitData = badWordsFile.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         foreach (var Word in splitData)
         {
             badWords.Add(Word);
@@ -211,6 +212,10 @@ public class Chat : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1f);
+
+        // With no target by then there is no dragon to reply.
+        if (TargetPony == null)
+            yield break;
 
         // Create and do initial config
         var chatObject = Instantiate(PonyChatPanelPrefab, chatHolder, false);

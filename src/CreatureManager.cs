@@ -133,7 +133,10 @@ public class CreatureManager : MonoBehaviour
         GameObject newDragon = CreateCreature(Vector3.zero, creature);
 
         // A new 256x256 ARGB32 texture with a 16-bit depth buffer is made on every call. rt keeps
-        // only the latest one, and each stays assigned to its menuItem.
+        // only the latest one, and each stays assigned to its menuItem until the item is given a
+        // new one, when the old one is released.
+        if (menuItem.texture is RenderTexture oldTexture)
+            oldTexture.Release();
         rt = new RenderTexture(256, 256, 16, RenderTextureFormat.ARGB32);
         rt.Create();
         lookCamera.targetTexture = rt;
@@ -245,8 +248,7 @@ public class CreatureManager : MonoBehaviour
                 return pony;
         }
 
-        // Falls back to the first active creature when none has this type. Throws
-        // ArgumentOutOfRangeException when the list is empty.
-        return ActiveAIControllers[0];
+        // Null when no active creature has this type.
+        return null;
     }
 }

@@ -83,6 +83,9 @@ namespace UnityEngine {
         public bool Create() {
             return true;
         }
+
+        public void Release() {
+        }
     }
 
     /// <summary>

@@ -6,10 +6,14 @@ public class ChatTests : GameTest {
     AVAIController dragon;
 
     /// <summary>
-    /// A scene with one dragon that the chat targets, past the chat's Start.
+    /// A scene with one dragon that the chat targets, past the chat's Start, with the word list
+    /// given or else the shipped one.
     /// </summary>
-    void NewChat(bool open = true) {
+    void NewChat(bool open = true, string badWords = null) {
         NewScene("chat", false);
+        if (badWords != null) {
+            Scene.Set(scene.chat, "badWordsFile", new TextAsset { text = badWords });
+        }
         scene.creatureManager.PlaceCreature(scene.player.transform, Creature.CreatureType.AquaDragon);
         dragon = scene.creatureManager.ActiveAIControllers[0];
         scene.chat.TargetPony = dragon;
@@ -65,6 +69,17 @@ public class ChatTests : GameTest {
     }
 
     [Fact]
+    public void NoReplyIsPostedWhenTheTargetIsGoneByThen() {
+        NewChat();
+
+        scene.chat.ChatReceived("hello there");
+        scene.chat.TargetPony = null;
+        scene.Run(1.1f);
+
+        Assert.Equal(1, scene.chatHolder.childCount);
+    }
+
+    [Fact]
     public void AnEmptyLinePostsNothing() {
         NewChat();
         scene.inputField.text = "x";
@@ -104,7 +119,7 @@ public class ChatTests : GameTest {
 
     [Fact]
     public void ANameIsTakenUnlessEmptyOrHoldingAListedWord() {
-        NewChat();
+        NewChat(true, "shit\r\nbastard\r\n");
 
         scene.creatureInputField.text = "Sparky";
         scene.chat.ChangeCreatureName();

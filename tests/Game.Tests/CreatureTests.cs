@@ -56,13 +56,13 @@ public class CreatureTests : GameTest {
     }
 
     [Fact]
-    public void GetCreatureFallsBackToTheFirstDragon() {
+    public void GetCreatureFindsADragonOfThatTypeOrNone() {
         NewScene("found", false);
         scene.creatureManager.SpawnCreature(Vector3.zero, new Creature { Type = Creature.CreatureType.AquaDragon });
         scene.creatureManager.SpawnCreature(Vector3.zero, new Creature { Type = Creature.CreatureType.BlueDragon });
 
         Assert.Same(Dragons[1], scene.creatureManager.GetCreature(Creature.CreatureType.BlueDragon));
-        Assert.Same(Dragons[0], scene.creatureManager.GetCreature(Creature.CreatureType.RedDragon));
+        Assert.Null(scene.creatureManager.GetCreature(Creature.CreatureType.RedDragon));
     }
 
     [Fact]
