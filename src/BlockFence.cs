@@ -119,8 +119,8 @@ public class BlockFence : Block
 			pos = new WorldPos(x + chunk.worldPos.x, y + chunk.worldPos.y, z + chunk.worldPos.z);
 			added = true;
 		}
-		float num = 0f;
-		Vector3 zero = Vector3.zero;
+		float closestDistance = 0f;
+		Vector3 targetLocalPos = Vector3.zero;
 		if (targetFence == null)
 		{
 			// The search picks the nearest fence that is strictly within 5 units and on the same y
@@ -132,10 +132,10 @@ public class BlockFence : Block
 				{
 					continue;
 				}
-				float num2 = Vector3.Distance(new Vector3(pos.x, pos.y, pos.z), new Vector3(fence.pos.x, fence.pos.y, fence.pos.z));
-				// A num of 0 means no candidate has been accepted yet, so the first match is taken
-				// whatever its distance.
-				if (!(num2 < 5f) || pos.y != fence.pos.y || (!(num == 0f) && !(num2 < num)))
+				float distance = Vector3.Distance(new Vector3(pos.x, pos.y, pos.z), new Vector3(fence.pos.x, fence.pos.y, fence.pos.z));
+				// A closestDistance of 0 means no candidate has been accepted yet, so the first match is
+				// taken whatever its distance.
+				if (!(distance < 5f) || pos.y != fence.pos.y || (!(closestDistance == 0f) && !(distance < closestDistance)))
 				{
 					continue;
 				}
@@ -147,8 +147,8 @@ public class BlockFence : Block
 				{
 					continue;
 				}
-				num = num2;
-				zero = new Vector3(fence.pos.x - chunk.worldPos.x, fence.pos.y - chunk.worldPos.y, fence.pos.z - chunk.worldPos.z);
+				closestDistance = distance;
+				targetLocalPos = new Vector3(fence.pos.x - chunk.worldPos.x, fence.pos.y - chunk.worldPos.y, fence.pos.z - chunk.worldPos.z);
 				targetFence = fence;
 			}
 			if (targetFence != null && targetFence.chunk != null)
@@ -162,11 +162,11 @@ public class BlockFence : Block
 		{
 			// The target's world position is turned into this chunk's local space, so the panel
 			// can reach into a neighbouring chunk.
-			zero = new Vector3(targetFence.pos.x - chunk.worldPos.x, targetFence.pos.y - chunk.worldPos.y, targetFence.pos.z - chunk.worldPos.z);
+			targetLocalPos = new Vector3(targetFence.pos.x - chunk.worldPos.x, targetFence.pos.y - chunk.worldPos.y, targetFence.pos.z - chunk.worldPos.z);
 			// The panel is inset by fencePanelHeight at the top and bottom. For example, if
 			// halfVoxSizeY were 0.5, the panel would span y ± 0.4.
-			meshData.AddVertex(new Vector3(zero.x, (float)y - (halfVoxSizeY - fencePanelHeight), zero.z));
-			meshData.AddVertex(new Vector3(zero.x, (float)y + (halfVoxSizeY - fencePanelHeight), zero.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
 			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y + (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
 			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y - (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
 			meshData.AddQuadTriangles();
@@ -175,8 +175,8 @@ public class BlockFence : Block
 			// both sides.
 			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y - (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
 			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y + (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
-			meshData.AddVertex(new Vector3(zero.x, (float)y + (halfVoxSizeY - fencePanelHeight), zero.z));
-			meshData.AddVertex(new Vector3(zero.x, (float)y - (halfVoxSizeY - fencePanelHeight), zero.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
 			meshData.AddQuadTriangles();
 			meshData.uv.AddRange(FaceUVs(Direction.west));
 		}
