@@ -90,8 +90,8 @@ public class BlockDoorYellow : Block
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, yRot, 0f));
 			doorObject.transform.parent = chunk.transform;
-			doorObject.transform.localPosition = new Vector3(x, (float)y + halfVoxSizeY, z);
-			doorObject.gameObject.name = "DOOR";
+			doorObject.transform.localPosition = new Vector3(x, y + halfVoxSizeY, z);
+			doorObject.name = "DOOR";
 		}
 		return base.FaceDataUp(chunk, x, y, z, meshData);
 	}

@@ -90,8 +90,8 @@ public class BlockFairyFlower : Block
 			gameObject.transform.localPosition = Vector3.zero;
 			// The holder is raised 0.1 above the block's top so the particles float over the
 			// flower.
-			fairyParticles.transform.localPosition = new Vector3(x, (float)y + halfVoxSizeY + 0.1f, z);
-			fairyParticles.gameObject.name = "FAIRY";
+			fairyParticles.transform.localPosition = new Vector3(x, y + halfVoxSizeY + 0.1f, z);
+			fairyParticles.name = "FAIRY";
 		}
 		// The top face is left empty on purpose, so the flower is drawn only from its crossed
 		// vertical quads.
@@ -109,10 +109,10 @@ public class BlockFairyFlower : Block
 		// Each side is a single quad through the block's centre plane rather than on the block
 		// boundary. Together the four quads form the crossed sprite. The vertical extent also uses
 		// halfVoxSizeX.
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y - halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeX, z));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.north));
 		return meshData;
@@ -121,10 +121,10 @@ public class BlockFairyFlower : Block
 	public override MeshData FaceDataEast(AVVoxel.Chunk chunk, int x, int y, int z, MeshData meshData)
 	{
 		// This is a quad in the plane x = block centre, spanning z ± halfVoxSizeX.
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z + halfVoxSizeX));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.east));
 		return meshData;
@@ -134,10 +134,10 @@ public class BlockFairyFlower : Block
 	{
 		// This uses the same plane as north, with the vertex order reversed so the quad faces the
 		// other way.
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y - halfVoxSizeX, z));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.south));
 		return meshData;
@@ -147,10 +147,10 @@ public class BlockFairyFlower : Block
 	{
 		// This uses the same plane as east, with reversed winding so the quad is visible from the
 		// opposite side.
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z - halfVoxSizeX));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.west));
 		return meshData;

@@ -165,25 +165,25 @@ public class BlockFence : Block
 			targetLocalPos = new Vector3(targetFence.pos.x - chunk.worldPos.x, targetFence.pos.y - chunk.worldPos.y, targetFence.pos.z - chunk.worldPos.z);
 			// The panel is inset by fencePanelHeight at the top and bottom. For example, if
 			// halfVoxSizeY were 0.5, the panel would span y ± 0.4.
-			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
-			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
-			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y + (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
-			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y - (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(x - halfVoxSizeX / 2f, y + (halfVoxSizeY - fencePanelHeight), z - halfVoxSizeX));
+			meshData.AddVertex(new Vector3(x - halfVoxSizeX / 2f, y - (halfVoxSizeY - fencePanelHeight), z - halfVoxSizeX));
 			meshData.AddQuadTriangles();
 			meshData.uv.AddRange(FaceUVs(Direction.west));
 			// The same quad is emitted again with its winding reversed, so the panel shows from
 			// both sides.
-			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y - (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
-			meshData.AddVertex(new Vector3((float)x - halfVoxSizeX / 2f, (float)y + (halfVoxSizeY - fencePanelHeight), (float)z - halfVoxSizeX));
-			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
-			meshData.AddVertex(new Vector3(targetLocalPos.x, (float)y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(x - halfVoxSizeX / 2f, y - (halfVoxSizeY - fencePanelHeight), z - halfVoxSizeX));
+			meshData.AddVertex(new Vector3(x - halfVoxSizeX / 2f, y + (halfVoxSizeY - fencePanelHeight), z - halfVoxSizeX));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, y + (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
+			meshData.AddVertex(new Vector3(targetLocalPos.x, y - (halfVoxSizeY - fencePanelHeight), targetLocalPos.z));
 			meshData.AddQuadTriangles();
 			meshData.uv.AddRange(FaceUVs(Direction.west));
 		}
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeY, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeY, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeY, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeY, (float)z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeY, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeY, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeY, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeY, z - halfVoxSizeX));
 		meshData.AddQuadTriangles();
 		// The post's west face uses the up tile.
 		meshData.uv.AddRange(FaceUVs(Direction.up));

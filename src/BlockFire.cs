@@ -154,7 +154,7 @@ public class BlockFire : Block
 			gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, yRot, 0f));
 			fireObject.transform.parent = chunk.transform;
 			fireObject.transform.localPosition = new Vector3(x, y, z);
-			fireObject.gameObject.name = "FIRE";
+			fireObject.name = "FIRE";
 			// The world position is read from the placed object's transform, so the fire's
 			// spreading and burn-out act on the cell where the fire is actually shown.
 			worldPos = Terrain.GetBlockPos(fireObject.transform.position);

@@ -81,10 +81,10 @@ public class BlockFlower : Block
 	{
 		// Each side is a quad through the block centre, not on the block boundary. Its height also
 		// uses halfVoxSizeX.
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y - halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeX, z));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.north));
 		return meshData;
@@ -93,10 +93,10 @@ public class BlockFlower : Block
 	public override MeshData FaceDataEast(AVVoxel.Chunk chunk, int x, int y, int z, MeshData meshData)
 	{
 		// This is a quad in the plane x = block centre, spanning z ± halfVoxSizeX.
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z + halfVoxSizeX));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.east));
 		return meshData;
@@ -106,10 +106,10 @@ public class BlockFlower : Block
 	{
 		// This is the north plane with reversed winding, so the quad is visible from the other
 		// side.
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y - halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x - halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y + halfVoxSizeX, z));
-		meshData.AddVertex(new Vector3((float)x + halfVoxSizeX, (float)y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y - halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x - halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y + halfVoxSizeX, z));
+		meshData.AddVertex(new Vector3(x + halfVoxSizeX, y - halfVoxSizeX, z));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.south));
 		return meshData;
@@ -119,10 +119,10 @@ public class BlockFlower : Block
 	{
 		// This is the east plane with reversed winding, so it is two-sided when combined with
 		// east.
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z + halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y + halfVoxSizeX, (float)z - halfVoxSizeX));
-		meshData.AddVertex(new Vector3(x, (float)y - halfVoxSizeX, (float)z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z + halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y + halfVoxSizeX, z - halfVoxSizeX));
+		meshData.AddVertex(new Vector3(x, y - halfVoxSizeX, z - halfVoxSizeX));
 		meshData.AddQuadTriangles();
 		meshData.uv.AddRange(FaceUVs(Direction.west));
 		return meshData;

@@ -14,7 +14,7 @@ public class BlockLavaSmoke : BlockLava
 	{
 		if (smokeParticles == null)
 		{
-			smokeParticles = PlaceObject(chunk, "Particles/Smoke", new Vector3(x, (float)y + halfVoxSizeY, z));
+			smokeParticles = PlaceObject(chunk, "Particles/Smoke", new Vector3(x, y + halfVoxSizeY, z));
 		}
 		return base.FaceDataUp(chunk, x, y, z, meshData);
 	}

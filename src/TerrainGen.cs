@@ -376,8 +376,8 @@ public class TerrainGen {
             structure = PineTrees[p];
         }
 
-        int structureHalfWidth = (int)(structure.width / 2);
-        int structureHalfDepth = (int)(structure.depth / 2);
+        int structureHalfWidth = structure.width / 2;
+        int structureHalfDepth = structure.depth / 2;
 
         // Width-1 structures skip the fit check, since they cannot spill sideways.
         if (structure.width == 1 || CheckFits(structure.width, structure.depth, x - structureHalfWidth, y, z - structureHalfDepth, chunk)) {

@@ -24,7 +24,7 @@ public class UIUtils
 
     public static bool AnyInputActive()
     {
-        return Selectable.allSelectables.Any(a => a is InputField && ((InputField)a).isFocused);
+        return Selectable.allSelectables.Any(a => a is InputField field && field.isFocused);
     }
 
     public static void DeselectCarefully()
