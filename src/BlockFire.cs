@@ -112,14 +112,14 @@ public class BlockFire : Block
 		igniteCount += time;
 		destroyCount += time;
 		// Fire spreads to neighbouring blocks once every 1 second of accumulated time.
-		if (igniteCount >= 1f)
+		if (igniteCount >= timeTillIgnite)
 		{
 			igniteCount = 0f;
 			Terrain.IgniteNeighbours(worldPos, chunk);
 		}
 		// After 3 seconds the block is replaced. At or below waterHeight it becomes water, and
 		// above it becomes air.
-		if (destroyCount >= 3f)
+		if (destroyCount >= timeTillDestroyed)
 		{
 			if (worldPos.y <= TerrainGen.waterHeight)
 			{
