@@ -20,10 +20,9 @@ public class TerrainGen {
     float perlinDirtFreq = 35f;
     float perlinGravelFreq = 41f;
     /// <summary>
-    /// Used as a height limit, not a frequency: land whose scaled height exceeds 32 becomes a flat
-    /// lava zone at height 20.
+    /// Land whose scaled height exceeds 32 becomes a flat lava zone at height 20.
     /// </summary>
-    float perlinMountainsFreq = 32f;
+    float lavaHeightLimit = 32f;
 
     float perlinCaveFreq = 0.05f;
     float caveAmplitude = 4f;
@@ -41,7 +40,7 @@ public class TerrainGen {
     public Structure[] Grass;
     public Structure[] Seaweed;
 
-    int chunksLoaded;
+    int columnsLoaded;
 
     float perlinVolcanoFreq = 0.04f;
     float largestVolcanoAmplitude = 3f;
@@ -50,13 +49,13 @@ public class TerrainGen {
 
     int _noiseSeed = 1337;
     float wormSpawnChance = 0.1f;
-    int volcanoSpawnMinHeight = 15;
+    int wormSpawnMinHeight = 15;
 
     /// <summary>
-    /// Number of columns generated before the coroutine starts yielding each frame; chunksLoaded is
-    /// never reset, so after the first 16 or so columns it yields after every column.
+    /// Number of columns generated before the coroutine starts yielding each frame; columnsLoaded
+    /// is never reset, so after the first 16 or so columns it yields after every column.
     /// </summary>
-    int chunksBeforeWait = AVVoxel.Chunk.chunkSizeX;
+    int columnsBeforeWait = AVVoxel.Chunk.chunkSizeX;
     bool saveWorld = true;
 
     public TerrainGen() {}
@@ -69,7 +68,7 @@ public class TerrainGen {
         }
 
         // Only chunks whose tallest column reaches 15 can get a cave, and then with a 10% chance.
-        if (chunk.maxHeight >= volcanoSpawnMinHeight && UnityEngine.Random.Range(0f, 1f) <= wormSpawnChance) {
+        if (chunk.maxHeight >= wormSpawnMinHeight && UnityEngine.Random.Range(0f, 1f) <= wormSpawnChance) {
             chunk = GenerateWorm(chunk);
         }
 
@@ -82,7 +81,7 @@ public class TerrainGen {
                 chunk = ChunkColumnGen(chunk, x, z);
 
                 // Counted across every chunk this generator builds, not per chunk.
-                if (++chunksLoaded >= chunksBeforeWait) {
+                if (++columnsLoaded >= columnsBeforeWait) {
                     yield return new WaitForEndOfFrame();
                 }
             }
@@ -125,7 +124,7 @@ public class TerrainGen {
             height *= 1.3f;
             height -= 1f;
 
-            if (height > perlinMountainsFreq) {
+            if (height > lavaHeightLimit) {
                 height = 20f;
                 lava = true;
             }
@@ -446,12 +445,12 @@ public class TerrainGen {
     /// Mathf.PerlinNoise returns roughly 0 to 1, so the result lies about between 0 and amp; the
     /// seed moves the sample point.
     /// </summary>
-    public static int GetNoise(int x, int z, int scale, float freq, float amp) {
-        return Mathf.FloorToInt(Mathf.PerlinNoise((scale + x) * freq, (scale + z) * freq) * amp);
+    public static int GetNoise(int x, int z, int seed, float freq, float amp) {
+        return Mathf.FloorToInt(Mathf.PerlinNoise((seed + x) * freq, (seed + z) * freq) * amp);
     }
 
-    public static float GetNoiseFloat(int x, int z, int scale, float freq, float amp) {
-        return Mathf.PerlinNoise((scale + x) * freq, (scale + z) * freq) * amp;
+    public static float GetNoiseFloat(int x, int z, int seed, float freq, float amp) {
+        return Mathf.PerlinNoise((seed + x) * freq, (seed + z) * freq) * amp;
     }
 
     /// <summary>
